@@ -78,9 +78,14 @@ namespace TD.SandDock
             SetHost(container);
             manager.DockSystemContainer.Controls.Add(container);
 
-            // Laid out last, so it fills what the docked sides leave.
-            if (dockLocation == ContainerDockLocation.Center)
-                container.BringToFront();
+            // Docking lays out the front of the z-order last: the container docks inside the
+            // form's own docked controls, and the Center containers fill what the sides leave.
+            container.BringToFront();
+            foreach (DockControl dockControl in manager.dockControls)
+            {
+                if (dockControl.Parent != null && dockControl.Parent.Dock == DockStyle.Fill)
+                    dockControl.Parent.BringToFront();
+            }
 
             isOpen = true;
 
