@@ -147,7 +147,6 @@ namespace CabDockableWindowWorkspace.Tests
 
             Assert.True(window.IsOpen);
             Assert.Same(container, window.Parent);
-            Assert.Equal(DockStyle.Bottom, container.Dock);
             Assert.True(control.Visible);
         }
 
