@@ -106,9 +106,9 @@ namespace CabDockableWindowWorkspace
             {                
                 Control smartPart = GetControlFromWindow(window);
 
-                // The ActiveSmartPart check and the flag keep activation from looping between the
-                // workspace and SandDock.
-                if (smartPart != null && fireActivatedFromWindow && ActiveSmartPart != smartPart)
+                // Only a control shown in this workspace is activated. The ActiveSmartPart check and
+                // the flag keep activation from looping between the workspace and SandDock.
+                if (smartPart != null && windows.ContainsKey(smartPart) && fireActivatedFromWindow && ActiveSmartPart != smartPart)
                     Activate(smartPart);
             }
         }
@@ -216,12 +216,12 @@ namespace CabDockableWindowWorkspace
         }
         private void AddWindowsMenuItem(DockableWindow window)
         {
-            // The menu item's text and key both come from the window's title; OnClose removes the
-            // item by that same key.
-            string sText = windows[GetControlFromWindow(window)].Text;
+            // The menu item's text comes from the window's title and its key from the window's
+            // Name; OnClose removes the item by that same key.
+            string sText = window.Text;
             ToolStripMenuItem item = new ToolStripMenuItem(sText);
             item.Tag = window;
-            item.Name = sText;
+            item.Name = window.Name;
             item.Click += new EventHandler(OnWindowMenuItemClick);
             windowMenu.DropDownItems.Add(item);
         }
@@ -380,7 +380,7 @@ namespace CabDockableWindowWorkspace
             DockableWindow window = windows[smartPart];
 
             smartPart.Disposed -= new EventHandler(ControlDisposed);
-            windowMenu.DropDownItems.RemoveByKey(windows[smartPart].Text);
+            windowMenu.DropDownItems.RemoveByKey(window.Name);
             window.Controls.Remove(smartPart);
             window.Dispose();
             windows.Remove(smartPart);

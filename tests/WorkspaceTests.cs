@@ -53,7 +53,13 @@ namespace CabDockableWindowWorkspace.Tests
 
         private ToolStripMenuItem MenuItem(string title)
         {
-            return (ToolStripMenuItem)windowMenu.DropDownItems[title];
+            foreach (ToolStripMenuItem item in windowMenu.DropDownItems)
+            {
+                if (item.Text == title)
+                    return item;
+            }
+
+            return null;
         }
 
         /// <summary>
@@ -235,6 +241,17 @@ namespace CabDockableWindowWorkspace.Tests
 
             Assert.Same(again, control.Parent);
             Assert.True(again.IsOpen);
+
+            Button other = new Button();
+            Show(other, Info("Tasks"));
+            workspace.Close(other);
+
+            Assert.Same(again, ((ToolStripItem)Assert.Single(windowMenu.DropDownItems)).Tag);
+
+            workspace.ApplySmartPartInfo(control, Info("Renamed"));
+            workspace.Close(control);
+
+            Assert.Empty(windowMenu.DropDownItems);
         }
 
         [Fact]
@@ -287,6 +304,16 @@ namespace CabDockableWindowWorkspace.Tests
             workspace.Show(nested);
 
             Assert.Same(existing, workspace.Windows[nested]);
+
+            Panel later = new Panel();
+            Label inside = new Label();
+            later.Controls.Add(inside);
+            DockableWindow laterWindow = new DockableWindow(manager, later, "Later");
+
+            workspace.Show(inside, Info("Inside"));
+
+            Assert.Same(laterWindow, workspace.Windows[inside]);
+            Assert.Same(laterWindow, MenuItem("Inside").Tag);
         }
 
         [Fact]
