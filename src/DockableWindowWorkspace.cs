@@ -348,7 +348,7 @@ namespace CabDockableWindowWorkspace
                 fireActivatedFromWindow = false;
 
                 // Throws KeyNotFoundException if the control was never shown in this workspace.
-                Control win = (Control)windows[smartPart];
+                Control win = windows[smartPart];
 
                 win.Show();
                 win.BringToFront();
