@@ -218,8 +218,7 @@ namespace CabDockableWindowWorkspace
         {
             // The menu item's text comes from the window's title and its key from the window's
             // Name; OnClose removes the item by that same key.
-            string sText = window.Text;
-            ToolStripMenuItem item = new ToolStripMenuItem(sText);
+            ToolStripMenuItem item = new ToolStripMenuItem(window.Text);
             item.Tag = window;
             item.Name = window.Name;
             item.Click += new EventHandler(OnWindowMenuItemClick);
